@@ -1,0 +1,9 @@
+namespace GameEngine {
+    /// <summary>
+    /// Kinds of sound.
+    /// </summary>
+    public enum SoundType {
+        Music,
+        Audio
+    }
+}
