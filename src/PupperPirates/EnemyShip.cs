@@ -74,14 +74,14 @@ namespace PupperPirates
             if (directionToPlayer.MagnitudeSqr < (turnDistance * turnDistance))
             {
                 ChangeSpeedMode(ShipSpeedMode.Slow);
-                TurnDirection d = localSpacePosition.y > 0 ? TurnDirection.Right : TurnDirection.Left;
+                TurnDirection d = localSpacePosition.y > 0 ? TurnDirection.CounterClockWise : TurnDirection.Clockwise;
                 Turn(d);
             }
             else
             {
                 // Far away, it steers toward the player and goes fast when nearly facing it.
                 ChangeSpeedMode(Math.Abs(angleToPlayer) < 20 ? ShipSpeedMode.Fast : ShipSpeedMode.Medium);
-                TurnDirection d = localSpacePosition.y < 0 ? TurnDirection.Right : TurnDirection.Left;
+                TurnDirection d = localSpacePosition.y < 0 ? TurnDirection.CounterClockWise : TurnDirection.Clockwise;
                 Turn(d);
             }
 

@@ -1,3 +1,5 @@
+using GameEngine;
+
 namespace PupperPirates
 {
     /// <summary>

@@ -1,0 +1,41 @@
+using System.Drawing;
+using GameEngine;
+
+namespace PupperPirates
+{
+    /// <summary>
+    /// The dog's two weapons side by side below the potion count, refreshed each frame from
+    /// PlayerDog.I.GetAllWeapons(); the slot frame sits behind the selected one.
+    /// </summary>
+    class UIWeaponsIndicator : UIImage
+    {
+        UIImage[] weaponImages;
+
+        public UIWeaponsIndicator() : base(Resources.GetImage("UI/panel 1.png"), Vector.One * 40, new Vector(15, 80))
+        {
+            weaponImages = new UIImage[2];
+            weaponImages[0] = new UIImage(null, Vector.One * 40, new Vector(15, 80));
+            weaponImages[1] = new UIImage(null, Vector.One * 40, new Vector(60, 80));
+        }
+        public override void FrameUpdate()
+        {
+            base.FrameUpdate();
+
+            // The second slot is empty until a second weapon is equipped.
+            Weapon[] weapons = PlayerDog.I.GetAllWeapons();
+            for (int i = 0; i < weaponImages.Length; i++)
+            {
+                weaponImages[i].image = weapons[i] == null ? null : weapons[i].animation.CurrentImage;
+            }
+            position = weaponImages[PlayerDog.SelectedWeaponIndex].position;
+        }
+        public override void Draw(Graphics graphics)
+        {
+            base.Draw(graphics);
+            foreach (UIImage weaponImage in weaponImages)
+            {
+                weaponImage.Draw(graphics);
+            }
+        }
+    }
+}
