@@ -14,7 +14,8 @@ namespace PupperPirates.Tests
     /// </summary>
     static class Game
     {
-        static readonly Graphics graphics = Graphics.FromImage(new Bitmap(1280, 720));
+        public static readonly Bitmap Screen = new Bitmap(1280, 720);
+        static readonly Graphics graphics = Graphics.FromImage(Screen);
         static bool shown;
 
         public static void Start(bool deleteSave = true)
@@ -51,6 +52,14 @@ namespace PupperPirates.Tests
         }
 
         public static void Press(string key) => Hold(key, 2);
+
+        public static void KeyDown(string key)
+        {
+            Show();
+            XDo("keydown " + key);
+        }
+
+        public static void KeyUp(string key) => XDo("keyup " + key);
 
         /// <summary>
         /// Shows the game window and puts the pointer at a point of it, so the game has the focus.
@@ -98,5 +107,16 @@ namespace PupperPirates.Tests
         public static void Click(object ui, string button) => Get<UIButton>(ui, button).onClick();
 
         public static Island Hub => LevelGenerator.I.Islands[0];
+
+        public static System.Collections.Generic.List<T> Objects<T>() => System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<T>(Engine.GetActiveScene().GetAllGameObjects()));
+
+        /// <summary>
+        /// Puts the dog at a point of the island and lets a frame pass.
+        /// </summary>
+        public static void DogAt(float x, float y)
+        {
+            PlayerDog.I.transform.Position = new Vector(x, y);
+            Frame();
+        }
     }
 }
