@@ -104,6 +104,16 @@ namespace PupperPirates.Tests
             throw new System.MissingFieldException(field);
         }
 
+        public static void Set(object target, string field, object value)
+        {
+            for (System.Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo info = type.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (info != null) { info.SetValue(target, value); return; }
+            }
+            throw new System.MissingFieldException(field);
+        }
+
         public static void Click(object ui, string button) => Get<UIButton>(ui, button).onClick();
 
         public static Island Hub => LevelGenerator.I.Islands[0];
