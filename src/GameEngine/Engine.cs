@@ -69,9 +69,12 @@ namespace GameEngine
             activeScene.FrameUpdate(graphics);
         }
 
+        /// <summary>
+        /// Closes the window once the current frame is over, which ends Run.
+        /// </summary>
         public static void QuitGame()
         {
-            Application.Exit();
+            Window.BeginInvoke(new System.Action(Window.Close));
         }
     }
 }
