@@ -38,9 +38,13 @@ namespace GameEngine
             return activeScene;
         }
 
+        /// <summary>
+        /// Every object already in the scene gets Reset and Start again on entry.
+        /// </summary>
         public static void SetActiveScene(Scene scene)
         {
             activeScene = scene;
+            scene.Reset();
         }
 
         /// <summary>
