@@ -26,7 +26,7 @@ namespace PupperPirates.Tests
             Game.DogAt(-24, 10);
             Game.Hold("a", 20);
             Assert.InRange(PlayerDog.Position.x, -25, -23.5f);
-            Game.DogAt(-5, -3.5f);
+            Game.DogAt(-2, -3.5f);
             Game.Hold("w", 20);
             Assert.InRange(PlayerDog.Position.y, -4.5f, -3.5f);
         }
