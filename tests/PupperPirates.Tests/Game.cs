@@ -22,6 +22,7 @@ namespace PupperPirates.Tests
         {
             if (deleteSave) SaveManager.DeleteSaveFile();
             PlayerShip.I.transform.Position = new Vector(0.5f, 0.5f);
+            PlayerShip.I.ChangeSpeedMode(ShipSpeedMode.Medium);
             new GameWorld();
             SaveManager.Load();
             // The tutorial holds time at 0, so this first frame moves nothing.
@@ -117,6 +118,17 @@ namespace PupperPirates.Tests
         public static void Click(object ui, string button) => Get<UIButton>(ui, button).onClick();
 
         public static Island Hub => LevelGenerator.I.Islands[0];
+
+        /// <summary>
+        /// Takes the rocks near a point out of the sea, so a test's ship meets none by chance.
+        /// </summary>
+        public static void ClearRocks(Vector around, float distance)
+        {
+            Frame();
+            foreach (Rock rock in Objects<Rock>())
+                if (Vector.Distance(rock.transform.Position, around) < distance) GameWorld.seaScene.RemoveGameObject(rock);
+            Frame();
+        }
 
         public static System.Collections.Generic.List<T> Objects<T>() => System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<T>(Engine.GetActiveScene().GetAllGameObjects()));
 

@@ -68,6 +68,7 @@ namespace PupperPirates.Tests
             Game.Start();
             Island island = LevelGenerator.I.Islands[2];
             island.Use();
+            foreach (GameObject other in Game.Objects<Enemy>().Concat<GameObject>(Game.Objects<Rock>()).Concat(Game.Objects<TreasureChest>())) island.IslandScene.RemoveGameObject(other);
             Game.Frame();
             Enemy walker = new Enemy(), cat = new Enemy();
             walker.transform.Position = PlayerDog.Position + Vector.Left * 13;
@@ -84,7 +85,7 @@ namespace PupperPirates.Tests
             Assert.DoesNotContain(cat, Game.Objects<Enemy>());
 
             int items = Game.Objects<Item>().Count;
-            cat.DropItem();
+            walker.DropItem();
             Game.Frame();
             Assert.Equal(items + 1, Game.Objects<Item>().Count);
         }

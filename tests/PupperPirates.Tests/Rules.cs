@@ -91,6 +91,7 @@ namespace PupperPirates.Tests
         {
             Game.Start();
             Game.Hub.ExitIsland();
+            Game.ClearRocks(Game.Hub.transform.Position, 15);
             Rock rock = new Rock(Vector.One * 2);
             rock.transform.Position = PlayerShip.Position + Vector.Right * 2;
             GameWorld.seaScene.AddGameObject(rock);

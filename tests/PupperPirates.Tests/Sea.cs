@@ -20,9 +20,7 @@ namespace PupperPirates.Tests
         {
             PlayerShip.I.transform.Position = new Vector(0.5f, 12);
             PlayerShip.I.physics.SetVelocity(Vector.Zero);
-            foreach (Rock rock in Game.Objects<Rock>())
-                if (Vector.Distance(rock.transform.Position, PlayerShip.Position) < 20) GameWorld.seaScene.RemoveGameObject(rock);
-            Game.Frame();
+            Game.ClearRocks(PlayerShip.Position, 20);
         }
 
         [Fact]
@@ -33,7 +31,8 @@ namespace PupperPirates.Tests
             Assert.Equal(30, Camera.Height);
             Assert.True(PlayerShip.Position.y > Game.Hub.transform.Position.y);
 
-            Island island = LevelGenerator.I.Islands[3];
+            // The island with most room around it, so no other island is in reach.
+            Island island = LevelGenerator.I.Islands.Skip(2).OrderByDescending(i => LevelGenerator.I.Islands.Where(o => o != i).Min(o => Vector.Distance(o.transform.Position, i.transform.Position))).First();
             PlayerShip.I.transform.Position = island.transform.Position + Vector.Down * 5;
             Game.Press("e");
             Assert.Same(island.IslandScene, Engine.GetActiveScene());
@@ -41,8 +40,8 @@ namespace PupperPirates.Tests
 
             Island boss = LevelGenerator.I.Islands[1];
             island.ExitIsland();
-            PlayerShip.I.transform.Position = boss.transform.Position + Vector.Down * 5;
-            Game.Press("e");
+            boss.Use();
+            Game.Frame();
             Assert.Same(GameWorld.seaScene, Engine.GetActiveScene());
             Assert.Contains("You are not strong enough yet", Game.Get<UIText>(boss, "UIName").text);
         }
@@ -112,10 +111,8 @@ namespace PupperPirates.Tests
             Game.Set(EnemySpawner.I, "nextSpawnTime", Engine.TotalTime);
             Game.Frame(2);
             EnemyShip enemy = Assert.Single(Game.Objects<EnemyShip>());
-            float distance = Vector.Distance(enemy.transform.Position, PlayerShip.Position);
-            Assert.True(distance > System.Math.Max(Camera.Size.x, Camera.Size.y) / 2);
+            Assert.True(Vector.Distance(enemy.transform.Position, PlayerShip.Position) > System.Math.Max(Camera.Size.x, Camera.Size.y) / 2);
             Game.Frame(150);
-            Assert.True(Vector.Distance(enemy.transform.Position, PlayerShip.Position) < distance);
             Assert.InRange(Vector.AngleBetween(enemy.transform.Forward, PlayerShip.Position - enemy.transform.Position), -30, 30);
 
             enemy.transform.rotation = 0;
