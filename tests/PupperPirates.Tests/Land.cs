@@ -68,6 +68,7 @@ namespace PupperPirates.Tests
             Game.Start();
             Island island = LevelGenerator.I.Islands[2];
             island.Use();
+            Game.Frame();
             foreach (GameObject other in Game.Objects<Enemy>().Concat<GameObject>(Game.Objects<Rock>()).Concat(Game.Objects<TreasureChest>())) island.IslandScene.RemoveGameObject(other);
             Game.Frame();
             Enemy walker = new Enemy(), cat = new Enemy();

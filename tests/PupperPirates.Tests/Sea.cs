@@ -106,8 +106,8 @@ namespace PupperPirates.Tests
         public void J6_EnemyShipsAppearOffScreenCloseInFireAndSink()
         {
             AtSea();
-            for (int i = 0; i < 3; i++) PlayerShip.UpgradeSpeed();
             OpenWater();
+            for (int i = 0; i < 3; i++) PlayerShip.UpgradeSpeed();
             Game.Set(EnemySpawner.I, "nextSpawnTime", Engine.TotalTime);
             Game.Frame(2);
             EnemyShip enemy = Assert.Single(Game.Objects<EnemyShip>());
