@@ -39,28 +39,20 @@ static Display *GetDisplay(void)
     return display;
 }
 
+/* The keys the game reads: letters, Enter, Escape, Space, the arrows and right Shift. */
 static KeySym KeysToKeySym(int key)
 {
     if (key >= 'A' && key <= 'Z') return XK_a + (key - 'A');
-    if (key >= '0' && key <= '9') return XK_0 + (key - '0');
     switch (key)
     {
-        case 0x08: return XK_BackSpace;
-        case 0x09: return XK_Tab;
         case 0x0D: return XK_Return;
-        case 0x10: return XK_Shift_L;
-        case 0x11: return XK_Control_L;
-        case 0x12: return XK_Alt_L;
         case 0x1B: return XK_Escape;
         case 0x20: return XK_space;
         case 0x25: return XK_Left;
         case 0x26: return XK_Up;
         case 0x27: return XK_Right;
         case 0x28: return XK_Down;
-        case 0xA0: return XK_Shift_L;
         case 0xA1: return XK_Shift_R;
-        case 0xA2: return XK_Control_L;
-        case 0xA3: return XK_Control_R;
     }
     return NoSymbol;
 }
@@ -101,7 +93,6 @@ void *GetForegroundWindow(void)
             Window root, child;
             int rootX, rootY, x, y;
             unsigned int mask;
-            foreground = None;
             XQueryPointer(d, DefaultRootWindow(d), &root, &child, &rootX, &rootY, &x, &y, &mask);
             foreground = child;
         }
