@@ -12,8 +12,7 @@ namespace GameEngine
         {
             Text = "Pupper Pirates";
             Size = new Size(1280, 720);
-            FormBorderStyle = FormBorderStyle.FixedSingle;
-            MaximizeBox = false;
+            FormBorderStyle = FormBorderStyle.None;
             DoubleBuffered = true;
         }
 

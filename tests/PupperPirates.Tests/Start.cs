@@ -15,6 +15,7 @@ namespace PupperPirates.Tests
             Game.Frame(3);
 
             Assert.Equal(new System.Drawing.Size(1280, 720), Engine.Window.Size);
+            Assert.Equal(new System.Drawing.Size(1280, 720), Engine.Window.ClientSize);
             Assert.Same(Game.Hub.IslandScene, Engine.GetActiveScene());
             Assert.Equal(20, Camera.Height);
             List<UI> uis = Game.Get<List<UI>>(Engine.GetActiveScene(), "uis");
