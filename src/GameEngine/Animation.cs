@@ -9,17 +9,11 @@ namespace GameEngine
     class Animation : Component
     {
         List<Image> images = new List<Image>();
-        int index;
+        public int Index;
 
         public Animation(GameObject gameObject) : base(gameObject, true) { }
 
-        public Image CurrentImage => images.Count == 0 ? null : images[index];
-
-        public int Index
-        {
-            get { return index; }
-            set { index = value; }
-        }
+        public Image CurrentImage => images.Count == 0 ? null : images[Index];
 
         public void AddImage(Image image)
         {
@@ -34,12 +28,12 @@ namespace GameEngine
         public void ClearImages()
         {
             images.Clear();
-            index = 0;
+            Index = 0;
         }
 
         public void Next()
         {
-            index = (index + 1) % images.Count;
+            Index = (Index + 1) % images.Count;
         }
 
         public void Update() { }
