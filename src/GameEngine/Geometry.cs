@@ -24,6 +24,9 @@ namespace GameEngine
 
                     if (b is InverseCircle)
                         return InverseCircleRect(b as InverseCircle, a as Rect);
+
+                    if (b is InverseRect)
+                        return InverseRectRect(b as InverseRect, a as Rect);
                 }
 
                 if(a is Circle)
@@ -85,7 +88,7 @@ namespace GameEngine
         /// <summary>
         /// Check if a rectangle is NOT overlapping another rectangle
         /// </summary>
-        static bool InverseRectRect(Rect inverseRect, Rect rect)
+        static bool InverseRectRect(InverseRect inverseRect, Rect rect)
         {
             if(rect.topLeft.x < inverseRect.topLeft.x) return true;
             if(rect.topLeft.y < inverseRect.topLeft.y) return true;
@@ -124,13 +127,13 @@ namespace GameEngine
         /// <param name="rect">Rectangle</param>
         static bool InverseCircleRect(InverseCircle inverse, Rect rect)
         {
-            // Pushes the rect center out to twice its offset from the inverse center. Inverse
-            // center (0,0) and rect center (3,4) give p=(6,8), which is then clamped onto the rect
-            // and tested against the radius.
-            Vector p = inverse.GetWorldCenter() + (rect.GetWorldCenter() - inverse.GetWorldCenter()) * 2;
-            Vector closestPointOnRect = rect.Clamp(p);
+            // The rect's corner farthest from the inverse center: on each axis, the edge farther
+            // from it. Inverse center (0,0) and a rect from (-1,2) to (3,4) give (3,4).
+            Vector c = inverse.worldCenter;
+            Vector farthestPointOnRect = new Vector(c.x - rect.topLeft.x > rect.bottomRight.x - c.x ? rect.topLeft.x : rect.bottomRight.x,
+                                                    c.y - rect.topLeft.y > rect.bottomRight.y - c.y ? rect.topLeft.y : rect.bottomRight.y);
 
-            float distance = (closestPointOnRect - inverse.worldCenter).Magnitude;
+            float distance = (farthestPointOnRect - c).Magnitude;
 
             return distance > inverse.worldRadius;
         }

@@ -197,7 +197,8 @@ namespace GameEngine
         /// </summary>
         public static void FrameUpdate()
         {
-            ArrayList exit = new ArrayList(Enum.GetValues(typeof(Keys)));
+            // The registered keys, so a value with several names (Enter and Return) steps once.
+            ArrayList exit = new ArrayList(keys.Keys);
             for (int i = 0; i < exit.Count; i++)
             {
                 Keys key = (Keys)exit[i];

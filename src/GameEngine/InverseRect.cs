@@ -84,7 +84,7 @@ namespace GameEngine
             Vector topleft = Camera.WorldPosToScreen(topLeft);
             Vector size = Camera.WorldSizeToScreen(worldSize);
 
-            graphics.DrawRectangle(new Pen(Brushes.Red), topleft.x, topleft.y, size.x, size.y);
+            graphics.DrawRectangle(pen, topleft.x, topleft.y, size.x, size.y);
         }
 
         public override string ToString()

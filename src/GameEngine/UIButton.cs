@@ -51,7 +51,9 @@ namespace GameEngine
 
             Vector mousePos = Input.MousePosition();
 
-            Rectangle rect = new Rectangle((int)position.x, (int)position.y, (int)(size.x * scale), (int)(size.y * scale));
+            // The hit box is the drawn image, scaled around the button center as in Draw.
+            Vector imagePos = position + size * 0.5f - size * scale * 0.5f;
+            Rectangle rect = new Rectangle((int)imagePos.x, (int)imagePos.y, (int)(size.x * scale), (int)(size.y * scale));
 
             bool mouseHovered = rect.Contains((int)mousePos.x, (int)mousePos.y);
 

@@ -30,8 +30,8 @@ namespace GameEngine {
         public Vector size;
 
         public UIProgressBar(Image backgroundImage, Image fillImage, string fillText,float fillAmount, Vector position, Vector size,int textSize) {
-            this.backgroundImage = new UIImage(backgroundImage, position, size);
-            this.fillImage = new UIImage(fillImage, position, size);
+            this.backgroundImage = new UIImage(backgroundImage, size, position);
+            this.fillImage = new UIImage(fillImage, size, position);
             this.fillText = new UIText(fillText, textSize, position);
             this.fillText.format.Alignment = StringAlignment.Center;
             this.fillText.format.LineAlignment = StringAlignment.Center;

@@ -25,11 +25,14 @@ namespace GameEngine {
         /// inside the rectangle.
         /// </summary>
         public override void Draw(Graphics graphics) {
-            if(size != Vector.Zero) {
-                // Final font size is fontSize times SizeScale, e.g. 12 at 1.5 draws at 18.
-                graphics.DrawString(text, new Font(fontFamily, fontSize*SizeScale, FontStyle.Regular), new SolidBrush(color), new Rectangle((int)position.x, (int)position.y, (int)size.x, (int)size.y),format);
-            } else {
-                graphics.DrawString(text,new Font(fontFamily,fontSize*SizeScale,FontStyle.Regular),new SolidBrush(color),position.x,position.y,format);
+            // Final font size is fontSize times SizeScale, e.g. 12 at 1.5 draws at 18.
+            using(Font font = new Font(fontFamily, fontSize*SizeScale, FontStyle.Regular))
+            using(SolidBrush brush = new SolidBrush(color)) {
+                if(size != Vector.Zero) {
+                    graphics.DrawString(text, font, brush, new Rectangle((int)position.x, (int)position.y, (int)size.x, (int)size.y),format);
+                } else {
+                    graphics.DrawString(text,font,brush,position.x,position.y,format);
+                }
             }
         }
     }

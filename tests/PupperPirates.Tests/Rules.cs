@@ -1,5 +1,4 @@
 using GameEngine;
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -39,7 +38,11 @@ namespace PupperPirates.Tests
             InverseCircle ring = new InverseCircle(At(0, 0), Vector.Zero, 4);
             Assert.False(Geometry.AreCollidersTouching(new Circle(At(2, 0), Vector.Zero, 1), ring));
             Assert.True(Geometry.AreCollidersTouching(ring, new Circle(At(3.5f, 0), Vector.Zero, 1)));
-            Assert.Throws<ArgumentException>(() => Geometry.AreCollidersTouching(rect, edge));
+            Assert.False(Geometry.AreCollidersTouching(ring, new Rect(At(1, 0), Vector.Zero, Vector.One * 2)));
+            Assert.True(Geometry.AreCollidersTouching(ring, new Rect(At(3, 0), Vector.Zero, Vector.One * 2)));
+            Assert.True(Geometry.AreCollidersTouching(new Rect(At(0, 0), Vector.Zero, Vector.One * 10), ring));
+            Assert.False(Geometry.AreCollidersTouching(rect, edge));
+            Assert.True(Geometry.AreCollidersTouching(edge, new Rect(At(4.5f, 0), Vector.Zero, Vector.One * 2)));
 
             Assert.Equal(Vector.Left, rect.NormalVector(new Vector(-1, 0.2f)));
             Assert.Equal(Vector.Up, edge.NormalVector(new Vector(0, 4.9f)));
