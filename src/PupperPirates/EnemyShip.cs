@@ -51,8 +51,7 @@ namespace PupperPirates
 
         public void DoAI()
         {
-            // This points from the player toward this ship, not the other way round.
-            Vector directionToPlayer = transform.Position - PlayerShip.Position;
+            Vector directionToPlayer = PlayerShip.Position - transform.Position;
 
             float angleToPlayer = Vector.AngleBetween(transform.Forward, directionToPlayer);
             float angleToPlayerRight = Math.Abs(Vector.AngleBetween(transform.Right, directionToPlayer));

@@ -70,8 +70,8 @@ namespace PupperPirates
                     Vector pos = PlayerShip.Position + (randomDir * (minDistance));
                     ship.transform.Position = pos;
 
-                    // Ships are added to the scene but never to spawnedEnemies.
                     Engine.GetActiveScene().AddGameObject(ship);
+                    spawnedEnemies.Add(ship);
                 }
             }
         }

@@ -24,10 +24,10 @@ namespace PupperPirates
         public int PotionSlots { get { return potionSlots; } }
         public float PotionHealModifier { get { return potionHealModifier; } }
 
-        public Gear()
+        public Gear(int itemLevel)
         {
-            // This runs before the subclass constructor sets itemLevel, so itemLevel is still 0
-            // here. That gives 10 - 10/19, about 9.47, plus or minus 5, scaled by luck.
+            // Level 1 gives 10 and level 20 gives 20, plus or minus 5, scaled by luck.
+            this.itemLevel = itemLevel;
             sellPrice = (int)(GetItemStat(itemLevel, 10, 20, Rng.NextFloat(-5, 5)) * PlayerDog.Luck);
         }
 

@@ -15,7 +15,7 @@ namespace PupperPirates
         List<Image> beltVariations;
         int chosenImageIndex;
 
-        public GearBelt(int itemLevel)
+        public GearBelt(int itemLevel) : base(itemLevel)
         {
             //Create list if null
             if (beltVariations == null)

@@ -14,7 +14,7 @@ namespace PupperPirates
         List<Image> bootsVariations;
         int chosenImageIndex;
 
-        public GearBoots(int itemLevel)
+        public GearBoots(int itemLevel) : base(itemLevel)
         {
             //Create list if null
             if (bootsVariations == null)

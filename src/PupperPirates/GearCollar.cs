@@ -14,7 +14,7 @@ namespace PupperPirates
         List<Image> collarVariations;
         int chosenImageIndex;
 
-        public GearCollar(int itemLevel)
+        public GearCollar(int itemLevel) : base(itemLevel)
         {
             //Create list if null
             if (collarVariations == null)

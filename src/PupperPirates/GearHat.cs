@@ -14,7 +14,7 @@ namespace PupperPirates
         List<Image> hatVariations;
         int chosenImageIndex;
 
-        public GearHat(int itemLevel)
+        public GearHat(int itemLevel) : base(itemLevel)
         {
             //Create list if null
             if (hatVariations == null)

@@ -216,6 +216,7 @@ namespace PupperPirates
 
                 islandScene.AddGameObject(shopHouse);
                 islandScene.AddGameObject(shipShopHouse);
+                islandScene.AddGameObject(shipShopHouse2);
                 islandScene.AddGameObject(saveHouse);
                 islandScene.AddGameObject(potionShop);
                 islandScene.AddGameObject(potionShop2);

@@ -148,9 +148,8 @@ namespace PupperPirates
 
         public Island GetRandomIsland()
         {
-            // Starts at index 2, so the first two unvisited islands are never picked; the list
-            // needs at least three entries.
-            return unvisitedIslands[Rng.NextInt(2, unvisitedIslands.Count)];
+            // The list holds only normal islands, so any of them may be picked.
+            return unvisitedIslands[Rng.NextInt(0, unvisitedIslands.Count)];
         }
     }
 }

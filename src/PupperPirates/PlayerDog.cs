@@ -42,9 +42,9 @@ namespace PupperPirates
         int coins;
 
         #region Getters & Setters
-        public static Inventory Inventory => i.inventory;
-        public static int SelectedWeaponIndex => i.selectedWeaponIndex;
-        public static int Coins { get => i.coins; set => i.coins = value; }
+        public static Inventory Inventory => I.inventory;
+        public static int SelectedWeaponIndex => I.selectedWeaponIndex;
+        public static int Coins { get => I.coins; set => I.coins = value; }
         #endregion
 
         PlayerDog()

@@ -94,7 +94,7 @@ namespace PupperPirates
         
         public static Vector Position => I.transform.Position;
 
-        public static ShipSpeedMode CurrentSpeedMode => i.currentSpeedMode;
+        public static ShipSpeedMode CurrentSpeedMode => I.currentSpeedMode;
 
         /// <summary>
         /// Sum of the three levels (3 at the start, 30 at most); 15 means 12 upgrades bought.
@@ -110,7 +110,7 @@ namespace PupperPirates
 
         public static void UpgradeSpeed()
         {
-            if (i.speedLevel >= maxLevel)
+            if (I.speedLevel >= maxLevel)
             {
                 return;
             }
@@ -120,7 +120,7 @@ namespace PupperPirates
 
         public static void UpgradeCannons()
         {
-            if (i.cannonLevel >= maxLevel)
+            if (I.cannonLevel >= maxLevel)
             {
                 return;
             }
@@ -130,7 +130,7 @@ namespace PupperPirates
 
         public static void UpgradeHealth()
         {
-            if (i.healthLevel >= maxLevel)
+            if (I.healthLevel >= maxLevel)
             {
                 return;
             }

@@ -30,20 +30,20 @@ namespace PupperPirates
         {
             PlayerDog.I.RemoveItemFromInv(item);
             inventory.AddItem(item);
-            // Selling pays the full SellPrice, but buying costs only 40% of it, so the shop's
-            // stock is cheaper to buy than to sell.
+            // Selling pays the full SellPrice and buying costs 2.5 times it, so a buy and a sale
+            // back lose coins.
             PlayerDog.Coins += (int)item.SellPrice;
         }
 
         public static void BuyItem(Item item)
         {
             // The check and the charge use the same 0.4 factor; the charge truncates, e.g. a
-            // SellPrice of 37 costs 14 coins.
-            if((item.SellPrice * buyModifier) <= PlayerDog.Coins)
+            // SellPrice of 37 costs 92 coins.
+            if((item.SellPrice / buyModifier) <= PlayerDog.Coins)
             {
                 PlayerDog.I.AddItemToInv(item);
                 inventory.RemoveItem(item);
-                PlayerDog.Coins -= (int)(item.SellPrice * buyModifier);
+                PlayerDog.Coins -= (int)(item.SellPrice / buyModifier);
             }
         }
 

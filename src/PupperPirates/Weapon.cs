@@ -23,10 +23,10 @@ namespace PupperPirates
         public float Range => range;
         public bool CanShoot => nextShootTime < Engine.TotalTime;
 
-        public Weapon() : base()
+        public Weapon(int itemLevel = 0) : base()
         {
-            // Runs before the subclass constructor sets itemLevel, so the price uses whatever
-            // itemLevel Item's constructor left; Luck scales it.
+            // The price follows the given level, the same curve as Gear's; Luck scales it.
+            this.itemLevel = itemLevel;
             sellPrice = (int)(GetItemStat(itemLevel, 10, 20, Rng.NextFloat(-5, 5)) * PlayerDog.Luck);
         }
 
@@ -79,7 +79,7 @@ namespace PupperPirates
 
     class WeaponMusket : Weapon
     {
-        public WeaponMusket(int itemLevel)
+        public WeaponMusket(int itemLevel) : base(itemLevel)
         {
             this.itemLevel = itemLevel;
 
@@ -110,7 +110,7 @@ namespace PupperPirates
 
     class WeaponPistol : Weapon
     {
-        public WeaponPistol(int itemLevel)
+        public WeaponPistol(int itemLevel) : base(itemLevel)
         {
             this.itemLevel = itemLevel;
 
@@ -142,7 +142,7 @@ namespace PupperPirates
 
     class WeaponShotgun : Weapon
     {
-        public WeaponShotgun(int itemLevel)
+        public WeaponShotgun(int itemLevel) : base(itemLevel)
         {
             this.itemLevel = itemLevel;
 

@@ -128,6 +128,14 @@ namespace PupperPirates.Tests
             Game.Click(shop, "sellItemsButton");
             Assert.Equal(10 + (int)treasure.SellPrice + (int)boots.SellPrice, PlayerDog.Coins);
             Assert.Equal(new Item[] { questItem }, PlayerDog.Inventory.Items.Where(i => i != null));
+            Assert.True(new GearBoots(40).SellPrice > 20 && new WeaponMusket(40).SellPrice > 20);
+
+            // The other shop: a buy and a sale back cost coins.
+            PlayerDog.Coins = 1000;
+            Shop.RerollShop();
+            Shop.BuyItem(boots);
+            Shop.SellItem(boots);
+            Assert.True(PlayerDog.Coins < 1000);
 
             Game.Click(shop, "closeButton");
             Assert.False(shop.enabled);

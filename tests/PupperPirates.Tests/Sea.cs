@@ -34,7 +34,7 @@ namespace PupperPirates.Tests
             // The island with most room around it, so no other island is in reach.
             Island island = LevelGenerator.I.Islands.Skip(2).OrderByDescending(i => LevelGenerator.I.Islands.Where(o => o != i).Min(o => Vector.Distance(o.transform.Position, i.transform.Position))).First();
             PlayerShip.I.transform.Position = island.transform.Position + Vector.Down * 5;
-            Game.Press("e");
+            Game.Press("Return");
             Assert.Same(island.IslandScene, Engine.GetActiveScene());
             Assert.True(Vector.Distance(PlayerDog.Position, island.FakeIslandShip.transform.Position) < 7);
 
@@ -120,6 +120,9 @@ namespace PupperPirates.Tests
             Game.Set(enemy, "nextShootTime", 0f);
             Game.Frame(2);
             Assert.Contains(Game.Objects<Bullet>(), b => Game.Get<GameObject>(b, "parent") == enemy);
+            enemy.transform.rotation = 90;
+            Game.Frame();
+            Assert.Equal(ShipSpeedMode.Fast, Game.Get<ShipSpeedMode>(enemy, "currentSpeedMode"));
 
             enemy.HitByBullet(1000);
             Game.Frame();
@@ -128,6 +131,13 @@ namespace PupperPirates.Tests
             far.transform.Position = PlayerShip.Position + Vector.Right * 600;
             GameWorld.seaScene.AddGameObject(far);
             Game.Frame(3);
+            Assert.Empty(Game.Objects<EnemyShip>());
+
+            Game.Set(EnemySpawner.I, "nextSpawnTime", Engine.TotalTime);
+            Game.Frame(2);
+            Assert.Single(Game.Objects<EnemyShip>());
+            EnemySpawner.DeleteEnemyShips();
+            Game.Frame();
             Assert.Empty(Game.Objects<EnemyShip>());
         }
     }

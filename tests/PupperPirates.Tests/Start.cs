@@ -19,6 +19,7 @@ namespace PupperPirates.Tests
             Assert.Same(Game.Hub.IslandScene, Engine.GetActiveScene());
             Assert.Equal(20, Camera.Height);
             List<UI> uis = Game.Get<List<UI>>(Engine.GetActiveScene(), "uis");
+            Assert.Equal(2, Game.Objects<ShipShopHouse>().Count);
             foreach (string hud in new[] { "uiHealthBar", "uiCompass", "uiMenuBar", "uiPotionCount", "uiWeaponsIndicator", "uiTutorial" })
                 Assert.Contains(Game.World<UI>(hud), uis);
 
