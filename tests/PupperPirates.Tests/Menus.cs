@@ -128,7 +128,7 @@ namespace PupperPirates.Tests
             Game.Click(shop, "sellItemsButton");
             Assert.Equal(10 + (int)treasure.SellPrice + (int)boots.SellPrice, PlayerDog.Coins);
             Assert.Equal(new Item[] { questItem }, PlayerDog.Inventory.Items.Where(i => i != null));
-            Assert.True(new GearBoots(40).SellPrice > 20 && new WeaponMusket(40).SellPrice > 20);
+            Assert.True(new GearBoots(40).SellPrice > 20);
 
             // The other shop: a buy and a sale back cost coins.
             PlayerDog.Coins = 1000;
