@@ -26,8 +26,6 @@ namespace PupperPirates
                 beltVariations.Add(Resources.GetImage("Items/gearBelt3.png"));
             }
 
-            this.itemLevel = itemLevel;
-
             itemName = GetItemAdjective() + " Belt";
             itemDescription = "A cute belt with a pouch for your potions.";
 

@@ -26,8 +26,6 @@ namespace PupperPirates
                 bootsVariations.Add(Resources.GetImage("Items/gearBoots4.png"));
             }
 
-            this.itemLevel = itemLevel;
-
             itemName = GetItemAdjective() + " Boots";
             itemDescription = "A pair of boots for your small paws.";
 

@@ -26,8 +26,6 @@ namespace PupperPirates
                 collarVariations.Add(Resources.GetImage("Items/GearCollar4.png"));
             }
 
-            this.itemLevel = itemLevel;
-
             itemName = GetItemAdjective() + " Collar";
             itemDescription = "So you don't get lost. Also increases your luck";
 

@@ -24,8 +24,6 @@ namespace PupperPirates
                 hatVariations.Add(Resources.GetImage("Items/gearHat4.png"));
             }
 
-            this.itemLevel = itemLevel;
-
             itemName = GetItemAdjective() + " Hat";
             itemDescription = "Captain Woofers' signature hat.";
 

@@ -81,8 +81,6 @@ namespace PupperPirates
     {
         public WeaponMusket(int itemLevel) : base(itemLevel)
         {
-            this.itemLevel = itemLevel;
-
             itemName = GetItemAdjective() + " Musket";
             itemDescription = "A long-range rifle";
 
@@ -112,8 +110,6 @@ namespace PupperPirates
     {
         public WeaponPistol(int itemLevel) : base(itemLevel)
         {
-            this.itemLevel = itemLevel;
-
             itemName = GetItemAdjective() + " Pistol";
             itemDescription = "Does a surprising amount of damage.";
 
@@ -144,8 +140,6 @@ namespace PupperPirates
     {
         public WeaponShotgun(int itemLevel) : base(itemLevel)
         {
-            this.itemLevel = itemLevel;
-
             itemName = GetItemAdjective() + " Shotgun";
             itemDescription = "Shoots multiple projectiles in a short-range fan.";
 
