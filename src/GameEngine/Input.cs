@@ -119,7 +119,7 @@ namespace GameEngine
         }
 
         /// <summary>
-        /// Is the left mouse mutton down?
+        /// Is the left mouse button down?
         /// </summary>
         /// <returns>Mouse Down</returns>
         public static bool MouseDown()
@@ -198,10 +198,10 @@ namespace GameEngine
         public static void FrameUpdate()
         {
             // The registered keys, so a value with several names (Enter and Return) steps once.
-            ArrayList exit = new ArrayList(keys.Keys);
-            for (int i = 0; i < exit.Count; i++)
+            ArrayList registeredKeys = new ArrayList(keys.Keys);
+            for (int i = 0; i < registeredKeys.Count; i++)
             {
-                Keys key = (Keys)exit[i];
+                Keys key = (Keys)registeredKeys[i];
 
                 // The high-order bit (0x8000) of GetKeyState is set while the key is held. The
                 // sign-extended short still masks to 32768.

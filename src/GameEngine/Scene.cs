@@ -77,7 +77,7 @@ namespace GameEngine
 
             graphics.Clear(Camera.backgroundColor);
 
-            this.RendererGameObjects(graphics);
+            this.RenderGameObjects(graphics);
 
             this.UpdateUIList();
             this.RenderUI(graphics);
@@ -152,7 +152,7 @@ namespace GameEngine
         /// Render all objects with a renderer script, and update their animation
         /// </summary>
         /// <param name="graphics">Current graphical scene</param>
-        void RendererGameObjects(Graphics graphics)
+        void RenderGameObjects(Graphics graphics)
         {
             if (Renderer.layerChanged)
             {

@@ -87,7 +87,7 @@ namespace GameEngine
         /// <summary>
         /// The angle in degrees of a - b, 0 along +x.
         /// </summary>
-        public static float DiferenceVectorAngle(Vector a, Vector b)
+        public static float DifferenceVectorAngle(Vector a, Vector b)
         {
             Vector difference = a - b;
             return (float)(Math.Atan2(difference.y, difference.x) * 180 / Math.PI);

@@ -44,7 +44,7 @@ namespace PupperPirates
             speed = 5;
 
             stopDistance = 15;
-            minDistancBeforeMove = 25;
+            minDistanceBeforeMove = 25;
             moveBackDistance = 5;
         }
 

@@ -18,7 +18,7 @@ namespace PupperPirates
         private bool hasDroppedItem;
 
         // move settings
-        protected float minDistancBeforeMove;
+        protected float minDistanceBeforeMove;
         protected float stopDistance;
         protected float moveBackDistance;
 
@@ -84,7 +84,7 @@ namespace PupperPirates
 
         private void LookAtPlayer()
         {
-            transform.rotation = Vector.DiferenceVectorAngle(PlayerDog.Position, transform.Position);
+            transform.rotation = Vector.DifferenceVectorAngle(PlayerDog.Position, transform.Position);
         }
 
         private void Move()
@@ -92,7 +92,7 @@ namespace PupperPirates
             // calculate how far they should move back
             moveBackDistance = Math.Min(PlayerDog.I.GetSelectedWeapon().Range * 0.5f, weapon.Range);
             // These fixed values overwrite whatever Start set, including the boss's 15 and 25.
-            minDistancBeforeMove = 15;
+            minDistanceBeforeMove = 15;
             stopDistance = 10;
 
             // if distance to player is bigger than perfer distance
@@ -106,7 +106,7 @@ namespace PupperPirates
 
 
             if ((transform.Position - PlayerDog.Position).Magnitude > stopDistance &&
-                (transform.Position - PlayerDog.Position).Magnitude < minDistancBeforeMove)
+                (transform.Position - PlayerDog.Position).Magnitude < minDistanceBeforeMove)
             {
                 Vector dir = (PlayerDog.Position - transform.Position);
                 physics.SetVelocity(dir.Normalized * speed);

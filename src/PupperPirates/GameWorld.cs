@@ -88,7 +88,7 @@ namespace PupperPirates
 
             LevelGenerator generator = new LevelGenerator();
             generator.GenerateHubIsland();
-            generator.GenerateBoosIsland();
+            generator.GenerateBossIsland();
             // One Update call before adding runs the generator's first pass immediately.
             generator.Update();
 

@@ -403,7 +403,7 @@ namespace PupperPirates
         /// </summary>
         private string GetRandomName()
         {
-            string rng;
+            string randomName;
 
             bool reroll = true;
 
@@ -413,24 +413,24 @@ namespace PupperPirates
             {
                 reroll = false;
                 maxTries--;
-                rng = nameAdjectives[Rng.NextInt(0, nameAdjectives.Count)] + " " + nameNouns[Rng.NextInt(0, nameNouns.Count)] + " Island";
-                if(alreadyTakenNames.Contains(rng))
+                randomName = nameAdjectives[Rng.NextInt(0, nameAdjectives.Count)] + " " + nameNouns[Rng.NextInt(0, nameNouns.Count)] + " Island";
+                if(alreadyTakenNames.Contains(randomName))
                 {
                     reroll = true;
                     if(maxTries == 0)
                     {
-                        while(alreadyTakenNames.Contains(rng))
+                        while(alreadyTakenNames.Contains(randomName))
                         {
-                            rng = "New " + rng;
+                            randomName = "New " + randomName;
                         }
                         reroll = false;
                     }
                 }
             } while (reroll);
             
-            alreadyTakenNames.Add(rng);
+            alreadyTakenNames.Add(randomName);
 
-            return rng;
+            return randomName;
         }
 
         public void Use()

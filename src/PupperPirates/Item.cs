@@ -63,34 +63,34 @@ namespace PupperPirates
         {
             // The range is 1 to 8, giving the seven rolls 1 to 7, assuming the upper bound is
             // excluded as in the other index picks.
-            int rng = Rng.NextInt(1, 8);
+            int roll = Rng.NextInt(1, 8);
 
             Item item;
-            if (rng == 1)
+            if (roll == 1)
             {
                 item = new WeaponShotgun(itemLevel);
             }
-            else if (rng == 2)
+            else if (roll == 2)
             {
                 item = new WeaponPistol(itemLevel);
             }
-            else if (rng == 3)
+            else if (roll == 3)
             {
                 item = new WeaponMusket(itemLevel);
             }
-            else if (rng == 4)
+            else if (roll == 4)
             {
                 item = new GearBelt(itemLevel);
             }
-            else if (rng == 5)
+            else if (roll == 5)
             {
                 item = new GearHat(itemLevel);
             }
-            else if (rng == 6)
+            else if (roll == 6)
             {
                 item = new GearBoots(itemLevel);
             }
-            else//rng == 7
+            else//roll == 7
             {
                 item = new GearCollar(itemLevel);
             }

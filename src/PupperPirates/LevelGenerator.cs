@@ -50,7 +50,7 @@ namespace PupperPirates
         /// Centres the boss island at (37.5, 37.5) with cellSize 75, then calls Update at once so
         /// the cells around the player exist.
         /// </summary>
-        public void GenerateBoosIsland()
+        public void GenerateBossIsland()
         {
             Island island = new Island(IslandType.Boss);
             islands.Add(island);
@@ -87,8 +87,8 @@ namespace PupperPirates
             {
                 // Objects farther than 35 units from the ship lose both physics and rendering;
                 // squared distances avoid a square root.
-                bool value = Vector.DistanceSqr(o.transform.Position, PlayerShip.Position) <= 35 * 35;
-                o.physics.enabled = o.renderer.enabled = value;
+                bool isNear = Vector.DistanceSqr(o.transform.Position, PlayerShip.Position) <= 35 * 35;
+                o.physics.enabled = o.renderer.enabled = isNear;
             }
         }
 

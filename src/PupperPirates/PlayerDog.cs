@@ -440,7 +440,7 @@ namespace PupperPirates
 
         void LookAtMouse()
         {
-            transform.rotation = Vector.DiferenceVectorAngle(Camera.ScreenPosToWorld(Input.MousePosition()), transform.Position);
+            transform.rotation = Vector.DifferenceVectorAngle(Camera.ScreenPosToWorld(Input.MousePosition()), transform.Position);
         }
 
         Vector moveDir;

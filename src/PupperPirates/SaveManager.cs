@@ -88,9 +88,9 @@ namespace PupperPirates
         {
             // Strings are stored as a 4-byte length followed by that many UTF-8 bytes, e.g. "dog"
             // takes 4 + 3 = 7 bytes.
-            int strLenght = ReadInt();
-            string result = Encoding.UTF8.GetString(saveBuffer.ToArray(), bufferIndex, strLenght);
-            bufferIndex += strLenght;
+            int stringLength = ReadInt();
+            string result = Encoding.UTF8.GetString(saveBuffer.ToArray(), bufferIndex, stringLength);
+            bufferIndex += stringLength;
             return result;
         }
         public static bool ReadBool()

@@ -89,7 +89,7 @@ namespace PupperPirates
             // infinity, which is only harmless because a single shot never reaches the increment
             // step.
             float spreadAngle = 10f / (cannonCount/2);
-            float spreadDirefence = -5;
+            float spreadDifference = -5;
             Vector shootPos = transform.Position + (transform.Backward * (0.25f * ((cannonCount/2) / 2)));
             for (int i = 0; i < cannonCount; i++)
             {
@@ -97,14 +97,14 @@ namespace PupperPirates
                 // Shots alternate left and right; each pair shares a position and angle offset,
                 // then the next pair moves forward and fans out further.
                 Vector dir = i%2 == 0 ? transform.Left : transform.Right;
-                dir.Rotate(i%2 == 0 ? spreadDirefence : -spreadDirefence);
+                dir.Rotate(i%2 == 0 ? spreadDifference : -spreadDifference);
                 Bullet bullet = new Bullet(cannonDamage, cannonballSpeed, dir, cannonRange, this);
                 bullet.transform.Position = shootPos;
                 Engine.GetActiveScene().AddGameObject(bullet);
                 if (i % 2 != 0)
                 {
                     shootPos += transform.Forward * 0.25f;
-                    spreadDirefence += spreadAngle;
+                    spreadDifference += spreadAngle;
                 }
             }
         }

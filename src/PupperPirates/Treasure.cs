@@ -58,13 +58,13 @@ namespace PupperPirates
         {
             animation.ClearImages();
 
-            var value = treasureItems.ElementAt(imageIndex);
-            animation.AddImage(value.Value);
+            var treasureItem = treasureItems.ElementAt(imageIndex);
+            animation.AddImage(treasureItem.Value);
 
             // The name and description come from the gem key. For loaded treasure they are then
             // overwritten by the base LoadItem, which reads the saved values.
-            itemName = value.Key;
-            itemDescription = "A shiny " + value.Key;
+            itemName = treasureItem.Key;
+            itemDescription = "A shiny " + treasureItem.Key;
         }
 
         public override void SaveItem()

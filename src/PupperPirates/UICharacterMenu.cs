@@ -24,7 +24,7 @@ namespace PupperPirates {
         UIButton closeButton;
 
         UIText statsHeading;
-        UIText statsCotent;
+        UIText statsContent;
         UIText characterMenuHeading;
         UIText shipHeading;
         UIText gearHeading;
@@ -58,7 +58,7 @@ namespace PupperPirates {
             enabled = false;
 
             statsHeading = new UIText("Stats", 16, Vector.Zero);
-            statsCotent = new UIText("Stats content", 12, Vector.Zero);
+            statsContent = new UIText("Stats content", 12, Vector.Zero);
             characterMenuHeading = new UIText("Character", 25, Vector.Zero);
             middleDogImage = new UIImage(Resources.GetImage("Characters/woofersTrans1.png"), new Vector(128, 80), Vector.Zero);
 
@@ -116,7 +116,7 @@ namespace PupperPirates {
             position = new Vector(0, Engine.Window.Height / 2 - size.y / 2);
 
             statsHeading.position = position + new Vector(340, 50);
-            statsCotent.position = position + new Vector(300, 100);
+            statsContent.position = position + new Vector(300, 100);
             characterMenuHeading.position = position + new Vector(150, 20);
             middleDogImage.position = position + new Vector(160, 80);
 
@@ -200,11 +200,11 @@ namespace PupperPirates {
             //String conversion
             repairShipButton.text.text = "Repair: " + Environment.NewLine + GetRepairCost;
 
-            statsCotent.text = "Health: " + Math.Round(PlayerDog.MaxHealth) + Environment.NewLine;
-            statsCotent.text += "Speed: " + Math.Round(PlayerDog.Speed) + Environment.NewLine;
-            statsCotent.text += "Luck: " + Math.Round(PlayerDog.Luck * 100f) + "%" + Environment.NewLine;
-            statsCotent.text += "Heal%: " + Math.Round(PlayerDog.PotionHealPercent * 100f) + "%" + Environment.NewLine;
-            statsCotent.text += "Max Potion: " + PlayerDog.MaxPotionAmount + Environment.NewLine;
+            statsContent.text = "Health: " + Math.Round(PlayerDog.MaxHealth) + Environment.NewLine;
+            statsContent.text += "Speed: " + Math.Round(PlayerDog.Speed) + Environment.NewLine;
+            statsContent.text += "Luck: " + Math.Round(PlayerDog.Luck * 100f) + "%" + Environment.NewLine;
+            statsContent.text += "Heal%: " + Math.Round(PlayerDog.PotionHealPercent * 100f) + "%" + Environment.NewLine;
+            statsContent.text += "Max Potion: " + PlayerDog.MaxPotionAmount + Environment.NewLine;
 
             // Upgrades and repair are only offered on the first island; everywhere else the
             // buttons are disabled.
@@ -286,7 +286,7 @@ namespace PupperPirates {
             base.Draw(graphics);
 
             statsHeading.Draw(graphics);
-            statsCotent.Draw(graphics);
+            statsContent.Draw(graphics);
             characterMenuHeading.Draw(graphics);
             middleDogImage.Draw(graphics);
 

@@ -66,20 +66,20 @@ namespace PupperPirates {
 
             // If the player stands on the target the difference is zero; the needle then depends
             // on what Normalize does with a zero vector.
-            Vector targetDirecton = target - sourcePosition;
-            targetDirecton.Normalize();
+            Vector targetDirection = target - sourcePosition;
+            targetDirection.Normalize();
 
             // Needle sits on a circle of radius 40 around the compass centre, then is offset by
             // half its size so its centre is on that circle.
-            float xVal = this.position.x + this.size.x / 2 + targetDirecton.x * distance;
-            float yVal = this.position.y + this.size.y / 2 + targetDirecton.y * distance;
+            float xVal = this.position.x + this.size.x / 2 + targetDirection.x * distance;
+            float yVal = this.position.y + this.size.y / 2 + targetDirection.y * distance;
 
             xVal -= objectiveCompassNeedle.size.x / 2;
             yVal -= objectiveCompassNeedle.size.y / 2;
 
             objectiveCompassNeedle.position = new Vector(xVal, yVal);
             // The +180 turns the artwork around so its tip faces the target.
-            objectiveCompassNeedle.rotation = Vector.DiferenceVectorAngle(Vector.Zero, targetDirecton) + 180;
+            objectiveCompassNeedle.rotation = Vector.DifferenceVectorAngle(Vector.Zero, targetDirection) + 180;
         }
 
         public override void Draw(Graphics graphics) {

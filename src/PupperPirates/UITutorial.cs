@@ -16,7 +16,7 @@ namespace PupperPirates
 
         UIText uiText;
         UIButton uiNextButton;
-        UIButton uiPreButton;
+        UIButton uiPreviousButton;
         UIButton uiCloseButton;
 
         public UITutorial() : base(Resources.GetImage("UI/panel 4.png"), new Vector(450,520), Vector.Zero)
@@ -36,9 +36,9 @@ namespace PupperPirates
             uiNextButton.text.text = "Next";
             uiNextButton.text.fontSize = 12;
 
-            uiPreButton = new UIButton(Resources.GetImage("UI/button.png"), new Vector(110, 50), Vector.Zero);
-            uiPreButton.text.text = "Previous";
-            uiPreButton.text.fontSize = 12;
+            uiPreviousButton = new UIButton(Resources.GetImage("UI/button.png"), new Vector(110, 50), Vector.Zero);
+            uiPreviousButton.text.text = "Previous";
+            uiPreviousButton.text.fontSize = 12;
 
             uiCloseButton = new UIButton(Resources.GetImage("UI/button.png"), new Vector(110, 50), Vector.Zero);
             uiCloseButton.text.text = "Close";
@@ -50,19 +50,19 @@ namespace PupperPirates
             index = -1;
 
             uiNextButton.onClick += Next;
-            uiPreButton.onClick += Pre;
+            uiPreviousButton.onClick += Previous;
             uiCloseButton.onClick += Close;
 
             Next();
         }
         public void Next()
         { 
-            // Index is clamped to the last page. Pre clamps it at 0, so extra clicks never go out
-            // of range.
+            // Index is clamped to the last page. Previous clamps it at 0, so extra clicks never go
+            // out of range.
             index = Math.Min(index + 1, texts.Length - 1);
             uiText.text = texts[index];
         }
-        public void Pre()
+        public void Previous()
         {
             index = Math.Max(index -1, 0);
             uiText.text = texts[index];
@@ -78,16 +78,16 @@ namespace PupperPirates
 
             position = new Vector(Engine.Window.Size.Width/2 - size.x/2, 50);
             uiNextButton.position = position + new Vector(size.x - uiNextButton.size.x - 20, size.y - uiNextButton.size.y - 25);
-            uiPreButton.position = position + new Vector(20, size.y - uiNextButton.size.y - 25);
+            uiPreviousButton.position = position + new Vector(20, size.y - uiNextButton.size.y - 25);
             uiCloseButton.position = position + new Vector(size.x / 2 - uiCloseButton.size.x / 2, size.y - uiNextButton.size.y - 25);
             uiText.position = position + new Vector(25,25);
 
             // Previous is disabled on the first page and Next on the last one.
-            uiPreButton.enabled = index > 0;
+            uiPreviousButton.enabled = index > 0;
             uiNextButton.enabled = index < texts.Length - 1;
 
             uiNextButton.FrameUpdate();
-            uiPreButton.FrameUpdate();
+            uiPreviousButton.FrameUpdate();
             uiCloseButton.FrameUpdate();
             uiText.FrameUpdate();
         }
@@ -95,7 +95,7 @@ namespace PupperPirates
         {
             base.Draw(graphics);
             uiNextButton.Draw(graphics);
-            uiPreButton.Draw(graphics);
+            uiPreviousButton.Draw(graphics);
             uiCloseButton.Draw(graphics);
             uiText.Draw(graphics);
         }

@@ -81,7 +81,7 @@ namespace PupperPirates.Tests
             Game.Press("e");
             UICharacterMenu menu = UICharacterMenu.i;
             Assert.True(menu.enabled);
-            Assert.Contains("Health: 100", Game.Get<UIText>(menu, "statsCotent").text);
+            Assert.Contains("Health: 100", Game.Get<UIText>(menu, "statsContent").text);
 
             PlayerDog.Coins = 150;
             Game.Click(menu, "cannonUpgradeButton");

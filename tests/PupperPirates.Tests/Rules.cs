@@ -134,7 +134,7 @@ namespace PupperPirates.Tests
             v.Rotate(90);
             Assert.Equal(0, v.x, 5);
             Assert.Equal(1, v.y, 5);
-            Assert.Equal(90, Vector.DiferenceVectorAngle(new Vector(2, 3), new Vector(2, 1)), 3);
+            Assert.Equal(90, Vector.DifferenceVectorAngle(new Vector(2, 3), new Vector(2, 1)), 3);
             Assert.Equal(90, Vector.AngleBetween(Vector.Right, Vector.Down), 3);
             Assert.Equal(-90, Vector.AngleBetween(Vector.Right, Vector.Up), 3);
             Vector zero = Vector.Zero;

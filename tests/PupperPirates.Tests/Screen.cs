@@ -11,7 +11,7 @@ namespace PupperPirates.Tests
     {
         static void AssertPointsAlong(UIImage needle, Vector direction)
         {
-            float expected = Vector.DiferenceVectorAngle(direction, Vector.Zero);
+            float expected = Vector.DifferenceVectorAngle(direction, Vector.Zero);
             Assert.InRange(((needle.rotation - expected) % 360 + 360) % 360, 0, 0.5f);
         }
 

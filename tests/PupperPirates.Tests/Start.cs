@@ -32,7 +32,7 @@ namespace PupperPirates.Tests
             string first = text.text;
             Game.Click(tutorial, "uiNextButton");
             Assert.NotEqual(first, text.text);
-            Game.Click(tutorial, "uiPreButton");
+            Game.Click(tutorial, "uiPreviousButton");
             Assert.Equal(first, text.text);
 
             Game.Click(tutorial, "uiCloseButton");
