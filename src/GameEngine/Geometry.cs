@@ -113,7 +113,7 @@ namespace GameEngine
             // Comparing squared lengths avoids a square root. Strict less-than means touching does
             // not count: a center at (5,0), a right edge at x=3 and a radius of 2 give 4, which is
             // not < 4.
-            float distance = (float)(circle.worldCenter - closestPointOnRect).MagnitudeSqr;
+            float distance = (circle.worldCenter - closestPointOnRect).MagnitudeSqr;
 
             if (distance < circle.worldRadius * circle.worldRadius) return true;
 

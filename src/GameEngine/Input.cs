@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -186,7 +185,7 @@ namespace GameEngine
         {
             // Keys has several names with the same value, so GetValues yields duplicates. The
             // check stops Add from throwing on them.
-            foreach (Keys key in new ArrayList(Enum.GetValues(typeof(Keys))))
+            foreach (Keys key in Enum.GetValues(typeof(Keys)))
             {
                 if (!keys.ContainsKey(key)) keys.Add(key, InputStates.None);
             }
@@ -198,10 +197,10 @@ namespace GameEngine
         public static void FrameUpdate()
         {
             // The registered keys, so a value with several names (Enter and Return) steps once.
-            ArrayList registeredKeys = new ArrayList(keys.Keys);
+            List<Keys> registeredKeys = new List<Keys>(keys.Keys);
             for (int i = 0; i < registeredKeys.Count; i++)
             {
-                Keys key = (Keys)registeredKeys[i];
+                Keys key = registeredKeys[i];
 
                 // The high-order bit (0x8000) of GetKeyState is set while the key is held. The
                 // sign-extended short still masks to 32768.

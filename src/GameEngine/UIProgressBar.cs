@@ -22,7 +22,7 @@ namespace GameEngine {
                 fillAmount = System.Math.Max(0, fillAmount);
                 // Fill width is the bar width times the fraction, e.g. a width of 200 at 0.25
                 // gives 50.
-                fillImage.size.x = (size.x / 1)*fillAmount;
+                fillImage.size.x = size.x * fillAmount;
             }
         }
 

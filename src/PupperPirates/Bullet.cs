@@ -31,8 +31,8 @@ namespace PupperPirates
             this.team = -1;
             this.isDead = false;
 
-            if (parent is IBulletKillable b)
-                team = (parent as IBulletKillable).GetTeam();
+            if (parent is IBulletKillable shooter)
+                team = shooter.GetTeam();
 
             animation.AddImage(Resources.GetImage("Ships/cannon ball.png"));
 
@@ -65,12 +65,12 @@ namespace PupperPirates
 
             if (hit != parent && !(hit is Bullet) && hit.physics.isSolid)
             {
-                if (hit is IBulletKillable k)
+                if (hit is IBulletKillable killable)
                 {
                     // Same-team hits do no damage, but the bullet is still consumed below.
-                    if (team < 0 || (hit as IBulletKillable).GetTeam() != team)
+                    if (team < 0 || killable.GetTeam() != team)
                     {
-                        (hit as IBulletKillable).HitByBullet(damage);
+                        killable.HitByBullet(damage);
                     }
                 }
 

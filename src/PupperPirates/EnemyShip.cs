@@ -73,15 +73,13 @@ namespace PupperPirates
             if (directionToPlayer.MagnitudeSqr < (turnDistance * turnDistance))
             {
                 ChangeSpeedMode(ShipSpeedMode.Slow);
-                TurnDirection d = localSpacePosition.y > 0 ? TurnDirection.CounterClockWise : TurnDirection.Clockwise;
-                Turn(d);
+                Turn(localSpacePosition.y > 0 ? TurnDirection.CounterClockWise : TurnDirection.Clockwise);
             }
             else
             {
                 // Far away, it steers toward the player and goes fast when nearly facing it.
                 ChangeSpeedMode(Math.Abs(angleToPlayer) < 20 ? ShipSpeedMode.Fast : ShipSpeedMode.Medium);
-                TurnDirection d = localSpacePosition.y < 0 ? TurnDirection.CounterClockWise : TurnDirection.Clockwise;
-                Turn(d);
+                Turn(localSpacePosition.y < 0 ? TurnDirection.CounterClockWise : TurnDirection.Clockwise);
             }
 
             // Shooting

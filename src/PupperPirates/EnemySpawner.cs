@@ -67,8 +67,7 @@ namespace PupperPirates
                     Vector randomDir = Vector.Right;
                     randomDir.Rotate(Rng.NextFloat(0, 360));
 
-                    Vector pos = PlayerShip.Position + (randomDir * (minDistance));
-                    ship.transform.Position = pos;
+                    ship.transform.Position = PlayerShip.Position + randomDir * minDistance;
 
                     Engine.GetActiveScene().AddGameObject(ship);
                     spawnedEnemies.Add(ship);

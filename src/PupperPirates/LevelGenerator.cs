@@ -82,7 +82,6 @@ namespace PupperPirates
 
         private void UpdateActive()
         {
-            GetCellThePlayerIsIn();
             foreach(GameObject o in spawnedObjects)
             {
                 // Objects farther than 35 units from the ship lose both physics and rendering;

@@ -292,9 +292,9 @@ namespace PupperPirates
                 // Every usable object in range is used on one key press, not just the nearest.
                 foreach (GameObject obj in Engine.GetActiveScene().GetAllGameObjects())
                 {
-                    if (obj is IUsable && Vector.Distance(transform.Position, obj.transform.Position) < (obj as IUsable).GetUseDistance())
+                    if (obj is IUsable usable && Vector.Distance(transform.Position, obj.transform.Position) < usable.GetUseDistance())
                     {
-                        (obj as IUsable).Use();
+                        usable.Use();
                     }
                 }
             }
@@ -303,19 +303,19 @@ namespace PupperPirates
                 DrinkPotion();
             }
 
-            if (Input.KeyDown(new Keys[] { Keys.L }) && shitTypingCounter == 0)
+            if (Input.KeyDown(Keys.L) && shitTypingCounter == 0)
             {
                 shitTypingCounter = 1;
             }
-            else if (Input.KeyDown(new Keys[] { Keys.E }) && shitTypingCounter == 1)
+            else if (Input.KeyDown(Keys.E) && shitTypingCounter == 1)
             {
                 shitTypingCounter = 2;
             }
-            else if (Input.KeyDown(new Keys[] { Keys.V }) && shitTypingCounter == 2)
+            else if (Input.KeyDown(Keys.V) && shitTypingCounter == 2)
             {
                 shitTypingCounter = 3;
             }
-            else if (Input.KeyDown(new Keys[] { Keys.I }) && shitTypingCounter == 3)
+            else if (Input.KeyDown(Keys.I) && shitTypingCounter == 3)
             {
                 new Shit();
                 shitTypingCounter = 0;
@@ -407,11 +407,11 @@ namespace PupperPirates
             GameObject obj = info.hitGameObject;
             // Picked-up items are only removed from the world when the inventory accepted them; a
             // full inventory leaves the item lying there.
-            if(obj is Item)
+            if(obj is Item item)
             {
-                if (AddItemToInv(obj as Item))
+                if (AddItemToInv(item))
                 {
-                    (obj as Item).Pickup();
+                    item.Pickup();
                 }
             }
         }

@@ -144,7 +144,7 @@ namespace PupperPirates
         {
             I.baseSpeed = GetStat(I.speedLevel, 2.5f, 7.5f);
             // Level 1 gives 0 cannons, level 10 gives 9.
-            I.cannonCount = (I.cannonLevel - 1);
+            I.cannonCount = I.cannonLevel - 1;
             I.maxHealth = GetStat(I.healthLevel, 100, 500);
             // Only lowers health when max shrinks (such as after a load); raising max does not
             // heal.
@@ -206,9 +206,9 @@ namespace PupperPirates
             {
                 foreach (GameObject obj in Engine.GetActiveScene().GetAllGameObjects())
                 {
-                    if (obj is IUsable && Vector.Distance(transform.Position, obj.transform.Position) < (obj as IUsable).GetUseDistance())
+                    if (obj is IUsable usable && Vector.Distance(transform.Position, obj.transform.Position) < usable.GetUseDistance())
                     {
-                        (obj as IUsable).Use();
+                        usable.Use();
                     }
                 }
             }

@@ -52,7 +52,7 @@ namespace PupperPirates
             // Items are taken out of the inventory first and then passed to SellItem, which tries
             // to remove them again.
             foreach (Item item in PlayerDog.Inventory.RemoveAllTreasureItems())
-                SellItem((Treasure)item);
+                SellItem(item);
         }
 
         public static void RefillPotions()

@@ -18,7 +18,7 @@ namespace PupperPirates {
             base.FrameUpdate();
             position = new Vector(Engine.Window.Width - size.x - 5, 5);
 
-            objectiveCompassNeedle.position = position + new Vector(80, 30); ;
+            objectiveCompassNeedle.position = position + new Vector(80, 30);
             int distance = 40;
 
             Vector target = Vector.Zero;

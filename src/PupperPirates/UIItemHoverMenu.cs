@@ -57,7 +57,7 @@ namespace PupperPirates {
 
             // Placed at the cursor each frame, so it can extend past the window's right or bottom
             // edge.
-            i.position = (Input.MousePosition());
+            i.position = Input.MousePosition();
 
             heading.FrameUpdate();
             heading.position = position + Vector.Down * 8;
