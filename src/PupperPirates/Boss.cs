@@ -27,7 +27,7 @@ namespace PupperPirates
 
             physics.collisionBoxes = new Shape[]
             {
-                new Circle(transform, new Vector(0,0), 1.5f),
+                new Circle(transform, Vector.Zero, 1.5f),
                 new Circle(transform, new Vector(0.22f,0), 1.3f),
                 new Circle(transform, new Vector(-0.2f,0), 1.1f),
             };

@@ -35,7 +35,7 @@ namespace PupperPirates
             renderer.Layer = Layers.Object;
             physics.enabled = true;
             physics.showPhysicsBox = false;
-            physics.collisionBoxes = new Shape[] { new Circle(transform, new Vector(0, 0), 0.5f) };
+            physics.collisionBoxes = new Shape[] { new Circle(transform, Vector.Zero, 0.5f) };
         }
 
         public string GetRandomQuestItemName()

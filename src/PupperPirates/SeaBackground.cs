@@ -11,7 +11,7 @@ namespace PupperPirates
         {
             animation.AddImage(Resources.GetImage("water.png"));
             renderer.Layer = Layers.Background;
-            transform.Position = new Vector(0, 0);
+            transform.Position = Vector.Zero;
             transform.Size = new Vector(10.0f, 10.0f);
         }
     }

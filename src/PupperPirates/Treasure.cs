@@ -43,7 +43,7 @@ namespace PupperPirates
 
             physics.collisionBoxes = new Shape[]
             {
-                new Circle(transform, new Vector(0, 0), 0.5f),
+                new Circle(transform, Vector.Zero, 0.5f),
             };
             physics.showPhysicsBox = false;
             physics.enabled = true;

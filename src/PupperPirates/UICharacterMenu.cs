@@ -185,10 +185,10 @@ namespace PupperPirates {
             weaponSlots[1].SetItem(PlayerDog.I.GetAllWeapons()[1]);
             weaponSlots[1].FrameUpdate();
 
-            // Levels run up to 10 (buttons disable at 10), so 10f maps a full level to a full bar.
-            healthUpgradeProgress.FillAmount = PlayerShip.HealthLevel / 10f;
-            speedUpgradeProgress.FillAmount = PlayerShip.SpeedLevel / 10f;
-            cannonUpgradeProgress.FillAmount = PlayerShip.CannonLevel / 10f;
+            // Levels run up to maxLevel (buttons disable there), so a full level is a full bar.
+            healthUpgradeProgress.FillAmount = PlayerShip.HealthLevel / (float)PlayerShip.maxLevel;
+            speedUpgradeProgress.FillAmount = PlayerShip.SpeedLevel / (float)PlayerShip.maxLevel;
+            cannonUpgradeProgress.FillAmount = PlayerShip.CannonLevel / (float)PlayerShip.maxLevel;
             // Story progress is shown as the summed upgrade level out of 15, so the bar is full at
             // 15 even though the three tracks allow up to 30.
             storyProgress.FillAmount = PlayerShip.TotalUpgradeLevel / 15f;
@@ -209,21 +209,21 @@ namespace PupperPirates {
             // Upgrades and repair are only offered on the first island; everywhere else the
             // buttons are disabled.
             if (Engine.GetActiveScene() == LevelGenerator.I.Islands[0].IslandScene) {
-                if (PlayerShip.CannonLevel < 10) {
+                if (PlayerShip.CannonLevel < PlayerShip.maxLevel) {
                     cannonUpgradeButton.enabled = true;
                 }
                 else {
                     cannonUpgradeButton.enabled = false;
                 }
 
-                if (PlayerShip.SpeedLevel < 10) {
+                if (PlayerShip.SpeedLevel < PlayerShip.maxLevel) {
                     speedUpgradeButton.enabled = true;
                 }
                 else {
                     speedUpgradeButton.enabled = false;
                 }
 
-                if (PlayerShip.HealthLevel < 10) {
+                if (PlayerShip.HealthLevel < PlayerShip.maxLevel) {
                     healthUpgradeButton.enabled = true;
                 }
                 else {

@@ -145,7 +145,7 @@ namespace PupperPirates
             base.FrameUpdate();
 
             Vector mousePosition = Input.MousePosition();
-            equipButton.position = position + new Vector(0,0);
+            equipButton.position = position;
             equipButton.FrameUpdate();
 
             dropButton.position = position + new Vector(0, 35);
