@@ -88,7 +88,6 @@ namespace PupperPirates
         public static void AbandonQuest()
         {
             questIsActive = false;
-            UpdateQuestText();
             PlayerDog.I.RemoveQuestFromInv();
         }
     }
